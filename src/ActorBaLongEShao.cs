@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class ActorBaLongEShao : MonoBehaviour
+{
+    public Transform _actorMask;
+}
