@@ -1,0 +1,125 @@
+// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState, AnimationClip, WrapMode, PlayMode.
+// Nothing is posed; states only keep their time, which advances with game time.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+
+        // GameObject.SampleAnimation: there is no pose to set.
+        public void SampleAnimation(GameObject go, float time) { }
+    }
+
+    public class AnimationState
+    {
+        public string name;
+        public AnimationClip clip;
+        public float time;
+        public float speed = 1f;
+        public WrapMode wrapMode = WrapMode.Default;
+        public bool enabled;
+
+        public float length { get { return clip != null ? clip.length : 0f; } }
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+
+        // Like Unity's TrackedReference: a missing state tests false.
+        public static implicit operator bool(AnimationState state) { return state != null; }
+
+        internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
+
+        internal void Advance(float deltaTime)
+        {
+            time += deltaTime * speed;
+            if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong)
+            {
+                if (length > 0f) time = ((time % length) + length) % length;
+            }
+            else if (wrapMode == WrapMode.ClampForever)
+            {
+                time = Mathf.Clamp(time, 0f, length);
+            }
+            else if ((speed > 0f && time >= length) || (speed < 0f && time <= 0f))
+            {
+                // Once (and Default): stops at the end, or at the beginning when reversed, and rewinds.
+                enabled = false;
+                time = 0f;
+            }
+        }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        public AnimationClip clip;
+        List<AnimationState> states = new List<AnimationState>();
+
+        public AnimationState this[string name] { get { return states.Find(state => state.name == name); } }
+
+        public bool isPlaying { get { return states.Exists(state => state.enabled); } }
+
+        public IEnumerator GetEnumerator() { return new List<AnimationState>(states).GetEnumerator(); }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            states.RemoveAll(state => state.name == newName);
+            states.Add(new AnimationState { name = newName, clip = clip });
+        }
+
+        public bool Play() { return clip != null && Play(clip.name); }
+
+        public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+
+        // Play keeps the state's current time (set time, then Play, to start elsewhere); Stop rewinds.
+        public bool Play(string name, PlayMode mode)
+        {
+            AnimationState played = this[name];
+            if (played == null && clip != null && clip.name == name)
+            {
+                AddClip(clip, name);
+                played = this[name];
+            }
+            if (played == null) return false;
+            foreach (AnimationState state in states)
+            {
+                if (state != played) StopState(state);
+            }
+            played.enabled = true;
+            return true;
+        }
+
+        public void CrossFade(string name) { Play(name); }
+
+        public void Stop() { foreach (AnimationState state in states) StopState(state); }
+
+        public void Stop(string name) { AnimationState state = this[name]; if (state != null) StopState(state); }
+
+        public bool IsPlaying(string name) { AnimationState state = this[name]; return state != null && state.enabled; }
+
+        public void Sample() { }
+
+        static void StopState(AnimationState state) { state.enabled = false; state.time = 0f; }
+
+        internal override void EngineTick()
+        {
+            foreach (AnimationState state in states)
+            {
+                if (state.enabled) state.Advance(Time.deltaTime);
+            }
+        }
+
+        internal override void AfterClone(Component original)
+        {
+            states = states.ConvertAll(state => state.Copy());
+        }
+    }
+}
