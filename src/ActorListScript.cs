@@ -215,9 +215,8 @@ public class ActorListScript : MonoBehaviour
         _showoffActorPrefab.transform.localEulerAngles = Vector3.zero;
 
         ActorAnimationScript _actorScript = _showoffActorPrefab.GetComponent<ActorAnimationScript>();
-        // This is the list length, the same for every actor after Start, not the actor's own slot
-        // index.
-        _actorScript.actorListIndex = ActorList.Count;
+        // The actor's own slot, which PlaySound compares with the selected index.
+        _actorScript.actorListIndex = _index;
         _actorScript.actorName = _name;
 
         ActorList[_index] = _showoffActorPrefab;

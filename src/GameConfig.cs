@@ -40,6 +40,15 @@ public static class GameConfig {
     public static int ApkIndex = 10;
 
     /// <summary>
+    /// ApkIndex values the code tests by name
+    /// </summary>
+    public enum APK_TYPE {
+        DEMO,
+        UMENG,
+        CHINA_360 = 7
+    }
+
+    /// <summary>
     /// 付費通道標記
     /// </summary>
     public static int PaymentFlag = 3;

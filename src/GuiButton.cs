@@ -748,6 +748,10 @@ public class GuiButton : MonoBehaviour
 
 	public void PlayButtonAnimation( bool _play )
 	{
+		if( _play )
+		{	_animation.Play();}
+		else
+		{	StopButtonAnimation();}
 	}
 
 	//アニメーション再生中か?

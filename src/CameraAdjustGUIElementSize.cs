@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/**
+ * Base of the main page's GUI views (AnchievScrollView).
+ */
+public class CameraAdjustGUIElementSize : MonoBehaviour {
+}
