@@ -260,6 +260,14 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CloneValue(item, map));
                 return copy;
             }
+            // a [Serializable] class is copied whole, as Unity serializes it
+            if (value != null && !(value is Delegate) && !value.GetType().IsValueType && value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly)
+            {
+                object copy = RuntimeHelpers.GetUninitializedObject(value.GetType());
+                foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    field.SetValue(copy, CloneValue(field.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
     }
