@@ -32,6 +32,8 @@ public class Main_TouchController : TouchController {
 
     void Awake(){
         _identity = this;
+        // The main page is page 0 (a run in the room left page 3), which AndroidBackButton relies on.
+        GameData.CurrentPageFlag = (int)GameData.PageFlag.Main;
     }
 
     void Update(){
