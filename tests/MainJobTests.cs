@@ -201,15 +201,17 @@ public class MainJobTests
     [Fact]
     public void Job09_EscapeClosesPopupThenBoxThenOpensExit()
     {
-        TestHost.Boot("2Main");
+        // Coming back from a run in the room (page 3) the main page is page 0 again.
+        TestHost.Boot("3Room0");
+        TestHost.Run("scene 2Main");
         Main_TouchController main = Main_TouchController.identity();
         try {
-            TestHost.Run("wait 0.1", "menu coinBox Show", "menu messageBox Show", "key Escape");
+            TestHost.Run("wait 0.1", "menu anchievBox Show", "menu messageBox Show", "key Escape");
             Assert.False(main.messageBox.isShow);
-            Assert.True(main.coinBox.isShow);
+            Assert.True(main.anchievBox.isShow);
             TestHost.Run("key Escape");
-            Assert.False(main.coinBox.isShow || main.exitGameBox.isShow);
-            foreach (PopupBoxScript box in new[] { main.shopBox, main.anchievBox, main.settingBox, main.actionBox }) {
+            Assert.False(main.anchievBox.isShow || main.exitGameBox.isShow);
+            foreach (PopupBoxScript box in new[] { main.coinBox, main.shopBox, main.settingBox, main.actionBox }) {
                 TestHost.Run("menu " + box.name + " Show", "key Escape");
                 Assert.False(box.isShow);
                 Assert.Equal(0, GameData.CurrentPageFlag);
