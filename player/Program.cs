@@ -96,13 +96,13 @@ public static class GamePlayer
                 Host.Frame();
                 break;
             case "send":
-                Send(Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
+                Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null);
                 break;
             case "menu":
                 Console.WriteLine(Host.RunContextMenu(Find(words[1]), string.Join(" ", words, 2, words.Length - 2)) ? "done" : "no such item");
                 break;
             case "set":
-                SetStatic(words[1], words[2]);
+                SetStatic(words[1], string.Join(" ", words, 2, words.Length - 2));
                 break;
             case "scene":
                 Application.LoadLevel(words[1]);

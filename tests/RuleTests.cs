@@ -123,7 +123,7 @@ public class RuleTests
             Assert.Equal(0.5f, InputMapper.GetAxis("Horizontal"));
             InputMapper.setTranslateButton("Fire2", "Submit", false);
             Assert.Equal("Submit", InputMapper.translateButton("Fire2"));
-            Assert.False(PlayerPrefs.HasKey("InputMapper_button"));
+            Assert.Equal("", PlayerPrefs.GetString("InputMapper_button"));
             InputMapper.setTranslateButton("Fire1", "Jump");
             File.WriteAllText(file, Host.PrefsText());
         } finally {

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Log(methodName, args); }
 
-        public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
-
         // Hands back an object standing for that Java class; any other return type answers its default.
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {

@@ -5,16 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
     public class AnimationClip : Object
     {
         public float length { get; set; }
-
-        // GameObject.SampleAnimation: there is no pose to set.
-        public void SampleAnimation(GameObject go, float time) { }
     }
 
     public class AnimationState
@@ -41,13 +38,9 @@ namespace UnityEngine
         internal void Advance(float deltaTime)
         {
             time += deltaTime * speed;
-            if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong)
+            if (wrapMode == WrapMode.Loop)
             {
                 if (length > 0f) time = ((time % length) + length) % length;
-            }
-            else if (wrapMode == WrapMode.ClampForever)
-            {
-                time = Mathf.Clamp(time, 0f, length);
             }
             else if ((speed > 0f && time >= length) || (speed < 0f && time <= 0f))
             {

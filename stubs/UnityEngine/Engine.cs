@@ -98,7 +98,6 @@ namespace UnityEngine
         {
             if (c._destroyed) return;
             if (c._enableNotified) { c._enableNotified = false; if (c is MonoBehaviour) Messages.Call(c, "OnDisable", null); }
-            if (c._awoken && c is MonoBehaviour) Messages.Call(c, "OnDestroy", null);
             c._destroyed = true;
             Scheduler.Forget(c as MonoBehaviour);
         }
@@ -183,13 +182,7 @@ namespace UnityEngine
     {
         internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<Component> originals = new List<Component>();
             Engine._deferActivation++;
@@ -324,7 +317,6 @@ namespace UnityEngine
         static void Step(Coroutine coroutine)
         {
             coroutine._atEndOfFrame = false;
-            coroutine._waitingFor = null;
             bool more;
             try { more = coroutine._routine.MoveNext(); }
             catch (Exception e) { Messages.Report(e); more = false; }
@@ -333,7 +325,6 @@ namespace UnityEngine
             coroutine._resumeFrame = Time.frameCount + 1;
             coroutine._resumeTime = yielded is WaitForSeconds wait ? Time.time + wait._seconds : 0f;
             coroutine._atEndOfFrame = yielded is WaitForEndOfFrame;
-            if (yielded is Coroutine inner && !inner._done) coroutine._waitingFor = inner;
         }
 
         static void Finish(Coroutine coroutine) { coroutine._done = true; _coroutines.Remove(coroutine); }
@@ -343,7 +334,6 @@ namespace UnityEngine
             foreach (Coroutine coroutine in _coroutines.ToArray())
             {
                 if (coroutine._done || !_coroutines.Contains(coroutine) || coroutine._atEndOfFrame != endOfFrame) continue;
-                if (coroutine._waitingFor != null && !coroutine._waitingFor._done) continue;
                 if (!endOfFrame && (Time.frameCount < coroutine._resumeFrame || Time.time < coroutine._resumeTime)) continue;
                 Step(coroutine);
             }

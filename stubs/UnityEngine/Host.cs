@@ -13,7 +13,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
 
         public static string CurrentScene { get; private set; }
-        public static bool QuitRequested { get { return Application._quitRequested; } }
 
         public static void Reset()
         {
@@ -78,12 +77,16 @@ namespace UnityEngine
                     }
             }
 
+            // Inside FixedUpdate, as in Unity, Time.deltaTime is the fixed step.
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 Time.fixedTime += Time.fixedDeltaTime;
                 Engine.SendToLive("FixedUpdate", null, true);
                 Physics.Step();
             }
+            Time.deltaTime = frameDelta;
 
             Engine.SendToLive("Update", null, true);
             Scheduler.RunInvokes();

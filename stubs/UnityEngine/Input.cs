@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319
+        Escape = 27
     }
 
     public static class Input

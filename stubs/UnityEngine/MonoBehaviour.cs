@@ -40,6 +40,5 @@ namespace UnityEngine
         internal bool _done, _atEndOfFrame;
         internal int _resumeFrame;
         internal float _resumeTime;
-        internal Coroutine _waitingFor;
     }
 }

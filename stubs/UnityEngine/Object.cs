@@ -36,7 +36,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation); }
 
         internal static int NextInstanceId() { return ++_nextInstanceId; }
-        internal Object ShallowCopy() { Object copy = (Object)MemberwiseClone(); copy._instanceId = NextInstanceId(); return copy; }
     }
 
     public sealed class GameObject : Object
@@ -105,7 +104,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -152,7 +150,6 @@ namespace UnityEngine
         public Animation animation { get { return _gameObject.animation; } }
         public AudioSource audio { get { return _gameObject.audio; } }
         public GUITexture guiTexture { get { return _gameObject.guiTexture; } }
-        public Collider collider { get { return _gameObject.collider; } }
 
         internal virtual void EngineTick() { }
         internal virtual void AfterClone(Component original) { }

@@ -18,8 +18,6 @@ namespace UnityEngine
             Vector3 aMin = min, aMax = max, bMin = other.min, bMax = other.max;
             return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
-
-        public Vector3 ClosestPoint(Vector3 point) { return Vector3.Max(min, Vector3.Min(max, point)); }
     }
 
     public class Collider : Component
@@ -70,7 +68,7 @@ namespace UnityEngine
             foreach (Collider other in Host.FindAll<Collider>())
             {
                 if (other.enabled && !other.isTrigger && other.gameObject != gameObject && other.bounds.Intersects(own))
-                    hits.Add(new ControllerColliderHit { controller = this, collider = other, point = other.bounds.ClosestPoint(own.center), moveDirection = motion.normalized });
+                    hits.Add(new ControllerColliderHit { collider = other });
             }
             foreach (ControllerColliderHit hit in hits)
             {
@@ -81,25 +79,15 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        public CharacterController controller;
         public Collider collider;
-        public Vector3 point;
-        public Vector3 moveDirection;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
-    public class Collision
-    {
-        public Collider collider;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-    }
+    // OnCollisionEnter's argument; nothing here raises that event (there are no rigidbodies).
+    public class Collision { }
 
     public struct RaycastHit
     {
-        public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -150,7 +138,7 @@ namespace UnityEngine
                 if (RayEntersBox(origin, direction, collider.bounds, out entry) && entry <= nearest)
                 {
                     nearest = entry;
-                    hitInfo = new RaycastHit { collider = collider, distance = entry, point = origin + direction * entry };
+                    hitInfo = new RaycastHit { collider = collider };
                 }
             }
             return hitInfo.collider != null;

@@ -35,19 +35,18 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11
+        WindowsEditor = 7, Android = 11
     }
 
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
         internal static string _pendingLevel;
-        internal static bool _quitRequested;
 
         public static void LoadLevel(string name) { _pendingLevel = name; }
-        public static void Quit() { _quitRequested = true; }
+        public static void Quit() { } // the player is the host: nothing to close
 
-        internal static void Reset() { platform = RuntimePlatform.WindowsEditor; _pendingLevel = null; _quitRequested = false; }
+        internal static void Reset() { platform = RuntimePlatform.WindowsEditor; _pendingLevel = null; }
     }
 
     public static class SystemInfo
@@ -66,7 +65,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { _values[key] = value; }
         public static void SetString(string key, string value) { _values[key] = value ?? ""; }
-        public static bool HasKey(string key) { return _values.ContainsKey(key); }
         public static void Save() { Host.SavePrefs(); }
 
         internal static void Clear() { _values.Clear(); }
