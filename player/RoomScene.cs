@@ -67,8 +67,10 @@ public static class RoomScene
         actor.effect2D = effect2D;
 
         // Question textures are P1's Resources "Quateion/Month<id>" and "Quateion/Day<id>".
+        // The banner clip's event at its end shows the next queued banner.
         FinishQuateionScript banner = global::Build.Script<FinishQuateionScript>("FinishBanner", hud.gameObject, 320f, 700f);
-        global::Build.Animated(banner.gameObject, "FinishMissionAnimation:3");
+        AnimationClip bannerClip = global::Build.Animated(banner.gameObject, "FinishMissionAnimation:3").clip;
+        bannerClip.AddEvent(new AnimationEvent { functionName = "PopQuateion", time = bannerClip.length });
         banner.text = new[] { global::Build.GuiTexture("BannerText", banner.gameObject, 0f, 16f, 167f, 40f) };
         NumObjectScript gift = global::Build.Script<NumObjectScript>("BannerGift", banner.gameObject, 120f, -20f);
         gift.numText = global::Build.GuiText("BannerGiftNum", gift.gameObject, 0f, 0f);

@@ -151,7 +151,10 @@ public class RoomJobTests : IDisposable
         Assert.Equal(16f, banner.text[0].transform.localPosition.y);
         string monthGift = banner.gift[0].numText.text;
 
-        TestHost.Run("send FinishBanner PopQuateion", "wait 0.1");
+        // The clip's end event shows the next banner.
+        TestHost.Run("wait 2.1");
+        Assert.True(banner.Playing());
+        Assert.Equal(new[] { "-1,1" }, banner._quateionList);
         Assert.Equal("QuateionDay1", banner.text[0].texture.name);
         Assert.Null(banner._numText.texture);
         Assert.False(banner._numIcon.enabled);

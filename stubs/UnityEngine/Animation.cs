@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState, AnimationClip, WrapMode, PlayMode.
-// Nothing is posed; states only keep their time, which advances with game time.
+// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState, AnimationClip, AnimationEvent, WrapMode,
+// PlayMode. Nothing is posed; states only keep their time, which advances with game time, and send a clip's
+// events to their GameObject as that time passes them.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,9 +10,18 @@ namespace UnityEngine
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
+        internal readonly List<AnimationEvent> _events = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt) { _events.Add(evt); }
     }
 
     public class AnimationState
@@ -35,9 +45,12 @@ namespace UnityEngine
 
         internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 
-        internal void Advance(float deltaTime)
+        // Returns the clip's events that the time passed, playing forwards.
+        internal List<AnimationEvent> Advance(float deltaTime)
         {
+            float from = time;
             time += deltaTime * speed;
+            List<AnimationEvent> passed = clip != null ? clip._events.FindAll(evt => evt.time > from && evt.time <= time) : new List<AnimationEvent>();
             if (wrapMode == WrapMode.Loop)
             {
                 if (length > 0f) time = ((time % length) + length) % length;
@@ -48,6 +61,7 @@ namespace UnityEngine
                 enabled = false;
                 time = 0f;
             }
+            return passed;
         }
     }
 
@@ -102,12 +116,15 @@ namespace UnityEngine
 
         static void StopState(AnimationState state) { state.enabled = false; state.time = 0f; }
 
+        // Events are sent once every state has advanced, so a function that plays a clip again keeps it playing.
         internal override void EngineTick()
         {
+            List<AnimationEvent> passed = new List<AnimationEvent>();
             foreach (AnimationState state in states)
             {
-                if (state.enabled) state.Advance(Time.deltaTime);
+                if (state.enabled) passed.AddRange(state.Advance(Time.deltaTime));
             }
+            foreach (AnimationEvent evt in passed) gameObject.SendMessage(evt.functionName, null);
         }
 
         internal override void AfterClone(Component original)
