@@ -53,6 +53,7 @@ public static class RoomScene
         hud.magnetBox = SkillBox("magnetBox", hud.gameObject, 180f);
         hud.pauseGameBox = global::Build.Script<PauseGameBox>("pauseGameBox", hud.gameObject);
         hud.pauseGameBox.child = global::Build.GuiTexture("PausePanel", hud.pauseGameBox.gameObject, 320f, 480f, 400f, 300f).transform;
+        hud.pauseGameBox.btnResume = global::Build.Button("btnResume", hud.pauseGameBox.child.gameObject, 0f, -0.3f, 0.3f, 0.2f);
         hud.pauseGameBox.child.gameObject.SetActive(false);
         hud.pauseGameBox.enabled = false;
 

@@ -14,7 +14,8 @@ public class AnchievScrollView : CameraAdjustGUIElementSize {
     public AchievController achievController;
     public int finishOfAchi;
 
-    void Start(){
+    // Counted each time the list is shown.
+    void OnEnable(){
         CountFinishOfAchi();
     }
 

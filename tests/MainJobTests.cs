@@ -244,6 +244,10 @@ public class MainJobTests
         Assert.Equal(2, ((AnchievScrollView)achiev._MainAnchievScrollView).finishOfAchi);
         achiev.GetAchievData(26);
         Assert.Equal("完成度: 2/25 (8%)", achiev.processTxt);
+        // Counted again when the list is shown again.
+        TestHost.Run("send achievController FinishAchiev 8", "menu anchievBox Show", "wait 0.1", "menu anchievBox Hide");
+        achiev.GetAchievData(26);
+        Assert.Equal("完成度: 3/25 (12%)", achiev.processTxt);
 
         Assert.True(achiev.UpDateAchievData(0, 3));
         achiev.GetAchievData(0);

@@ -50,6 +50,14 @@ public class RoomJobTests : IDisposable
             TestHost.Run(command);
             Assert.True(panel.activeSelf, command + " while running");
             Assert.True(GameData.Pause);
+
+            // Resume gives the run back; the next command pauses again.
+            float z = ActorScript.identity().transform.position.z;
+            TestHost.Run("tap btnResume", "wait 0.2");
+            Assert.False(panel.activeSelf || GameData.Pause);
+            Assert.True(ActorScript.identity().transform.position.z > z);
+            TestHost.Run(command);
+            Assert.True(panel.activeSelf && GameData.Pause);
         }
     }
 
