@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// "3Room0": the game room. The slingshot launches the actor to a door and the run starts along +z;
-// beside it (x = 20) the coin trail's two map boxes; the HUD, a 640x960 pixel layer, with its boxes,
+// "3Room0": the game room. The slingshot launches the actor to a door and the run starts along +z
+// through the two map boxes, where the coin trail's markers start ahead of it; the HUD, a 640x960 pixel layer, with its boxes,
 // the finish banner and the note effects; one object for each effect script; the payment callbacks.
 public static class RoomScene
 {
@@ -89,39 +89,42 @@ public static class RoomScene
         banner._numIcon.enabled = false;
         banner._txt.enabled = false;
 
-        BuildTrail();
+        BuildTrail(actor);
         BuildEffects();
     }
 
     // Two map boxes of three lanes; the second one's "Start" trigger (its grandchild) hands a marker
     // its paths. CoinCreater drops coins and clears Obstacle0; BombMarker (lane 2) bombs Obstacle1.
-    static void BuildTrail()
+    // The actor starts both markers in MapBox0 when its run starts; they wait aside (x = 20) till then.
+    static void BuildTrail(ActorScript actor)
     {
         GameObject mapBox0 = MapBox("MapBox0", 0f);
         GameObject mapBox1 = MapBox("MapBox1", 100f);
         Box(global::Build.Object("Start", global::Build.Object("StartLayer", mapBox1), 0f, 0f, -5f), new Vector3(14f, 4f, 2f), true, "Untagged");
-        Obstacle("Obstacle0", mapBox0, 0f, 20f);
-        Obstacle("Obstacle1", mapBox0, 3f, 30f);
+        Obstacle("Obstacle0", mapBox0, 0f, 40f);
+        Obstacle("Obstacle1", mapBox0, 3f, 60f);
 
         GameObject coin = global::Build.Object("TrailCoin");
         Box(coin, Vector3.one, true, "Coin");
         coin.AddComponent<CoinScript>();
         global::Build.Animated(coin, "CoinTurn:1")["CoinTurn"].wrapMode = WrapMode.Loop;
 
-        ActorPointScript trail = Marker("CoinCreater", 20f, mapBox0);
+        ActorPointScript trail = Marker("CoinCreater", 20f, actor);
         trail._coinObj = Prefab(coin);
         trail.particleController = global::Build.Script<ParticleSystemScript>("TrailParticles", trail.gameObject);
         ParticleEmitter emitter = trail.particleController.gameObject.AddComponent<ParticleEmitter>();
         emitter.emit = false;
         trail.particleController.emitters = new[] { emitter };
 
-        ActorPointScript bomber = Marker("BombMarker", 23f, mapBox0);
+        ActorPointScript bomber = Marker("BombMarker", 23f, actor);
         bomber.pathIndex = 2;
         bomber.createCoin = false;
         bomber.removeCollObj = true;
         GameObject bomb = global::Build.Object("BombFX");
         bomb.AddComponent<ParticleEmitter>();
         bomber._bombEffectFX = Prefab(bomb);
+        actor.actorPoints = new[] { trail, bomber };
+        actor.startMap = mapBox0;
     }
 
     static void BuildEffects()
@@ -218,7 +221,7 @@ public static class RoomScene
     // Lanes 3 units apart, each a PathScript with waypoints every 20 units over 100.
     static GameObject MapBox(string name, float z)
     {
-        Map map = global::Build.Script<Map>(name, null, 20f, 0f, z);
+        Map map = global::Build.Script<Map>(name, null, 0f, 0f, z);
         map.objectLayer = global::Build.Object(name + "Objects", map.gameObject).transform;
         PathData paths = map.gameObject.AddComponent<PathData>();
         paths.map = map.gameObject;
@@ -246,12 +249,12 @@ public static class RoomScene
         Box(global::Build.Object(name + "Head", jump, 0f, 2f, 0f), new Vector3(2f, 1f, 1f), true, "CollidHead");
     }
 
-    static ActorPointScript Marker(string name, float x, GameObject startMap)
+    static ActorPointScript Marker(string name, float x, ActorScript actor)
     {
         ActorPointScript marker = global::Build.Script<ActorPointScript>(name, null, x, 0f, 0f);
         marker._type = ActorPointScript.PointType.CoinCreater;
         marker.character = marker.gameObject.AddComponent<CharacterController>();
-        marker.startMap = startMap;
+        marker.actor = actor;
         return marker;
     }
 

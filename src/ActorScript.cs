@@ -16,6 +16,12 @@ public class ActorScript : MonoBehaviour {
     public Transform[] doors;
     public float flyTime = 0.5f;
 
+    /// <summary>
+    /// The room's coin-trail markers, started ahead of the actor in startMap when the run starts.
+    /// </summary>
+    public ActorPointScript[] actorPoints = new ActorPointScript[0];
+    public GameObject startMap;
+
     public bool move = false;
 
     private Transform _flyTarget;
@@ -42,6 +48,9 @@ public class ActorScript : MonoBehaviour {
                 _flyTarget = null;
                 move = true;
                 PlayAnimation("Run");
+                foreach (ActorPointScript _point in actorPoints) {
+                    _point.init(startMap, transform);
+                }
             }
         } else if (move) {
             transform.position += transform.forward * GameData.GameSpeed * Time.deltaTime;

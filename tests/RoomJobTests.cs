@@ -83,15 +83,24 @@ public class RoomJobTests : IDisposable
     }
 
     [Fact]
-    public void CoinTrailDropsStaggeredCoinsChangesPathAndClearsOrBombsObstacles()
+    public void CoinTrailStartsWithTheRunDropsStaggeredCoinsChangesPathAndClearsOrBombsObstacles()
     {
         TestHost.Boot("3Room0");
-        TestHost.Run("wait 0.1", "menu CoinCreater Play", "menu BombMarker Play", "wait 1.5");
+        TestHost.Run("wait 0.1");
+        TestHost.Run(Launch);
+        TestHost.Run("wait 0.3");
         ActorPointScript trail = TestHost.Find<ActorPointScript>("CoinCreater");
         List<CoinScript> coins = Host.FindAll<CoinScript>();
         for (int i = 0; i < 3; i++) {
             Assert.Equal(0.1f * (i + 1), coins[i].delay, 4);
+            Assert.True(coins[i].transform.position.z > ActorScript.identity().transform.position.z);
         }
+        // The pause halts the trail with the run.
+        Vector3 at = trail.transform.position;
+        TestHost.Run("pause", "wait 0.3");
+        Assert.Equal(at, trail.transform.position);
+
+        TestHost.Run("tap btnResume", "wait 1.5");
         Assert.True(trail.totalCoin >= 10);
         Assert.Equal(trail.totalCoin % 10, trail.countOfCoin);
         foreach (BoxCollider box in GameObject.Find("Obstacle0").transform.GetComponentsInChildren<BoxCollider>()) {
@@ -104,7 +113,7 @@ public class RoomJobTests : IDisposable
         TestHost.Run("wait 3");
         Assert.Equal("MapBox1", trail.currentMapBox.name);
         Assert.Equal("MapBox1Path0", trail.path[0].name);
-        Assert.Contains(Host.FindAll<CoinScript>(), coin => Mathf.Abs(coin.transform.position.x - 20f) > 1f);
+        Assert.Contains(Host.FindAll<CoinScript>(), coin => Mathf.Abs(coin.transform.position.x) > 1f);
     }
 
     [Fact]
