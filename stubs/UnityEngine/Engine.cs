@@ -327,13 +327,13 @@ namespace UnityEngine
             coroutine._atEndOfFrame = yielded is WaitForEndOfFrame;
         }
 
-        static void Finish(Coroutine coroutine) { coroutine._done = true; _coroutines.Remove(coroutine); }
+        static void Finish(Coroutine coroutine) { _coroutines.Remove(coroutine); }
 
         internal static void RunCoroutines(bool endOfFrame)
         {
             foreach (Coroutine coroutine in _coroutines.ToArray())
             {
-                if (coroutine._done || !_coroutines.Contains(coroutine) || coroutine._atEndOfFrame != endOfFrame) continue;
+                if (!_coroutines.Contains(coroutine) || coroutine._atEndOfFrame != endOfFrame) continue;
                 if (!endOfFrame && (Time.frameCount < coroutine._resumeFrame || Time.time < coroutine._resumeTime)) continue;
                 Step(coroutine);
             }

@@ -37,7 +37,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour _owner;
         internal IEnumerator _routine;
-        internal bool _done, _atEndOfFrame;
+        internal bool _atEndOfFrame;
         internal int _resumeFrame;
         internal float _resumeTime;
     }
