@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // "3Room0": the game room. The slingshot launches the actor to a door and the run starts along +z
-// through the two map boxes, where the coin trail's markers start ahead of it; the HUD, a 640x960 pixel layer, with its boxes,
-// the finish banner and the note effects; one object for each effect script; the payment callbacks.
+// through the two map boxes, where the coin trail's markers start ahead of it; the HUD, a 640x960
+// pixel layer, with its boxes, the finish banner and the note effects; one object for each effect
+// script; the payment callbacks.
 public static class RoomScene
 {
     const int ObjectLayer = 8;
