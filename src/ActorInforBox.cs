@@ -94,8 +94,9 @@ public class ActorInforBox : MonoBehaviour
             this.selfAnimation.Play();
         }
 
-        // A numeric id becomes a string that UpdateInforBox then matches against column 0.
-        _actor = "" + _id;
+        // A numeric id (column 1) becomes the actor's name, which UpdateInforBox matches against
+        // column 0.
+        _actor = GetActorName(_id);
 
         Invoke("UpdateInforBox", _delay);
     }
