@@ -71,8 +71,9 @@ public class AnimationViewer : MonoBehaviour {
                 if(sliderTime != animTime) {
                     animTime = sliderTime;
                     // Sampling applies the pose directly, since a paused clip would not update on
-                    // its own.
+                    // its own; the paused state takes the time too, or its next sample undoes it.
                     gameObject.SampleAnimation(state.clip, animTime);
+                    state.time = animTime;
                 }
             } else {
                 // While playing, the slider follows the clip's playback time.
