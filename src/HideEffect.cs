@@ -13,7 +13,7 @@ public class HideEffect : MonoBehaviour {
 		_timer = Time.realtimeSinceStartup+_holdTime;
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		if( _timer <= Time.realtimeSinceStartup )
 		{
 			this.transform.gameObject.SetActiveRecursively( false );
