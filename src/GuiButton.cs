@@ -749,7 +749,7 @@ public class GuiButton : MonoBehaviour
 	public void PlayButtonAnimation( bool _play )
 	{
 		if( _play )
-		{	_animation.Play();}
+		{	if( _animation ) _animation.Play();}
 		else
 		{	StopButtonAnimation();}
 	}
@@ -768,7 +768,7 @@ public class GuiButton : MonoBehaviour
 	{
 		// Drops any pending Invoke of this method so a stop already done cannot run a second time.
 		CancelInvoke("StopButtonAnimation");
-		_animation.Stop();
+		if( _animation ) _animation.Stop();
 		this.guiTextureComponent.transform.localPosition =
 			definePosition;
 		this.guiTextureComponent.transform.localScale =
