@@ -361,7 +361,7 @@ public class ActorListScript : MonoBehaviour
         if (_pointX < 0)
         {
             scrolled = true;
-            startMarker = new Vector3(-DISTANCE * prevIndex, 0, 0);
+            startMarker = new Vector3(-DISTANCE * index, 0, 0);
             endMarker = new Vector3(-DISTANCE * Mathf.Min(Actors.Count - 1, index + 1), 0, 0);
             // Keep a note of the time the movement started.
             startTime = Time.time;
@@ -371,7 +371,7 @@ public class ActorListScript : MonoBehaviour
         else if (_pointX > 0)
         {
             scrolled = true;
-            startMarker = new Vector3(-DISTANCE * prevIndex, 0, 0);
+            startMarker = new Vector3(-DISTANCE * index, 0, 0);
             endMarker = new Vector3(-DISTANCE * Mathf.Max(0, index - 1), 0, 0);
             // Keep a note of the time the movement started.
             startTime = Time.time;
