@@ -51,6 +51,10 @@ public class MainJobTests
         Assert.True(Active("btnPrev"));
         TestHost.Run("tap btnPrev", "wait 1", "tap btnNext", "wait 1");
         Assert.Single(actorList.transform.Cast<Transform>(), child => child.name == "Actor_002_XiongMao");
+        // A drag after the buttons slides on from the current slot.
+        actorList.UpdatePosition(-1f);
+        TestHost.Run("wait 0.1");
+        Assert.InRange(actorList.transform.position.x, -3f, -2.6f);
 
         TestHost.Boot("2Main", "actorName=string:Actor_001_RedFrog_OldVers");
         TestHost.Run("wait 0.1");
@@ -102,6 +106,10 @@ public class MainJobTests
         TestHost.Run("tap 2", "wait 0.6");
         Assert.False(Active("btnBuy"));
         Assert.Equal("酷变可持续160秒", Text("ActorSkillText"));
+
+        TestHost.Find<ActorInforBox>("ActorInforBox").SetInfor(4);
+        TestHost.Run("wait 0.1");
+        Assert.Equal(ActorInforBox.ActorValue[3, 7], Text("ActorInfoText").Trim());
     }
 
     [Fact]
@@ -347,5 +355,10 @@ public class MainJobTests
         Assert.True(actorList.btnNext.IsPlayAnimation());
         actorList.btnNext.PlayButtonAnimation(false);
         Assert.False(actorList.btnNext.IsPlayAnimation());
+        GuiButton noAnimation = TestHost.Find<GuiButton>("btnPrev");
+        noAnimation.PlayButtonAnimation();
+        noAnimation.transform.localPosition = Vector3.one;
+        noAnimation.StopButtonAnimation();
+        Assert.NotEqual(Vector3.one, noAnimation.transform.localPosition);
     }
 }

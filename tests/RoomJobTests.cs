@@ -210,6 +210,10 @@ public class RoomJobTests : IDisposable
         Assert.False(hide.activeSelf);
         TestHost.Run("menu HideEffect Show", "wait 0.1");
         Assert.True(hide.activeSelf);
+        GameData.SetTimeScale(0f);
+        TestHost.Run("wait 5");
+        GameData.SetDefTimeScale();
+        Assert.False(hide.activeSelf);
 
         Renderer body = TestHost.Find<MeshRenderer>("MKBody"), shadow = TestHost.Find<MeshRenderer>("Shadow");
         Material shared = body.sharedMaterial;
@@ -248,6 +252,9 @@ public class RoomJobTests : IDisposable
         // The viewer's Play button: GUI rect (10, 110, 60, 30) from the top left.
         TestHost.Run("tap 40 835");
         Assert.True(GameObject.Find("AnimationViewer").animation.IsPlaying("Dance"));
+        // Pause, then scrub to the middle of the 1.5 s clip: the clip holds the scrubbed time.
+        TestHost.Run("wait 0.2", "tap 120 835", "tap 200 772", "wait 0.1");
+        Assert.Equal(0.75f, GameObject.Find("AnimationViewer").animation["Dance"].time, 2);
     }
 
     [Fact]
