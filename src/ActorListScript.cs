@@ -98,12 +98,11 @@ public class ActorListScript : MonoBehaviour
     {
         yield return new WaitForSeconds(_delay);
         PlayerPref _playerPref = PlayerPref.identity();
-        // If the saved name is not in Actors, _flag stays 0 and slot 0 is used, which may differ
-        // from the fallback chosen by GetActorsIndex; slot 0 must then already be built or the
-        // calls below throw.
+        // If the saved name is not in Actors, _flag stays at index, the fallback slot that Start
+        // chose with GetActorsIndex and built.
         if (_playerPref.actorName != string.Empty)
         {
-            int _flag = 0;
+            int _flag = index;
             for (int i = 0; i < Actors.Count; i++)
             {
                 if (Actors[i] == _playerPref.actorName)
