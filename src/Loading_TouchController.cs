@@ -166,9 +166,8 @@ public class Loading_TouchController : TouchController {
         // advance twice.
         CancelInvoke();
         if(Next() == true){
-            // normalizedTime is set to the clip length, a value in seconds, before playing in
-            // reverse.
-            LoginPage[0].animation["FadeInAnimation"].normalizedTime = LoginPage[0].clip.length;
+            // normalizedTime 1 is the clip's end, where playing in reverse starts.
+            LoginPage[0].animation["FadeInAnimation"].normalizedTime = 1;
             LoginPage[0].animation["FadeInAnimation"].speed = -1;
             LoginPage[0].Play();
             Invoke("ChangeTexture", LoginPage[0].clip.length);
