@@ -673,7 +673,8 @@ public class GuiButton : MonoBehaviour
 
 	//---　2014/01/28
 	public UnityEngine.Vector3 scaleSize	= new Vector3( 1.2f, 1.2f, 1.2f );
-	public UnityEngine.Color downColor		= new Color( 100.0f, 100.0f, 100.0f, 255f );
+	// 0-255 values scaled to 0-1 and halved, as a GUITexture draws 0.5 as the texture's own colour.
+	public UnityEngine.Color downColor		= new Color( 100.0f, 100.0f, 100.0f, 255f ) * ( 0.5f / 255f );
 
 	//---　2014/02/04
 	public float _prevCenterX;
