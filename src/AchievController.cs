@@ -130,19 +130,19 @@ public class AchievController : MonoBehaviour
                 // never shows a count past the target.
                 time = (int)Mathf.Min(time, _targetGetValue);
                 // _targetGetValue is a float, so this is float division; 7 / 10f is 0.7, not 0.
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 1:
                 _targetGetValue = 1000;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 2:
                 _targetGetValue = 100000;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 3:
@@ -161,121 +161,121 @@ public class AchievController : MonoBehaviour
             case 4:
                 _targetGetValue = 50;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 5:
                 _targetGetValue = 500;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 6:
                 _targetGetValue = 50;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 7:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 8:
                 _targetGetValue = 10;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 9:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 10:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 11:
                 _targetGetValue = 1000;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 12:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 13:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 14:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 15:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;       
             case 16:
                 _targetGetValue = 30;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 17:
                 _targetGetValue = 10;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 18:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 19:
                 _targetGetValue = 10;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 20:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 21:
                 _targetGetValue = 10;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 22:
                 _targetGetValue = 100;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 23:
                 _targetGetValue = 30;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 24:
@@ -284,14 +284,14 @@ public class AchievController : MonoBehaviour
                 // owns, so 2 owned actors give 2/3.
                 time = playerPref.prefData.GetCountOfActor();
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
             case 25:
                 _targetGetValue = 5;
                 time = playerPref.prefData.GetCountOfActor();
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;  
 
@@ -302,7 +302,7 @@ public class AchievController : MonoBehaviour
                 
                 _targetGetValue = 25;
                 time = (int)Mathf.Min(time, _targetGetValue);
-                process = Mathf.Min(1, (float)(time / _targetGetValue));
+                process = Mathf.Min(1, time / _targetGetValue);
                 processTxt = string.Format("完成度: {0}/{1} ({2}%)", time, _targetGetValue, System.Math.Round(process * 100f, 2));
                 break;
                 

@@ -128,7 +128,7 @@ public class ActorPointScript : MonoBehaviour
 
                 // Staggers coin animation by 0.1 s per coin, wrapping every ten, e.g. coin 13 gets
                 // 0.3.
-                _newCoin.GetComponent<CoinScript>().delay = ((float)countOfCoin * 0.1f) % 1f;
+                _newCoin.GetComponent<CoinScript>().delay = (countOfCoin * 0.1f) % 1f;
 
                 _prevCoinPoint = selfTanslation.position;
                 _lastCoin = _co;

@@ -28,9 +28,8 @@ public class CoinGoldBar : MonoBehaviour {
         // Polls the saved values every physics step. Coins and gold are shown as stored, while
         // best score is capped at 999999 so the digit display can hold it.
         if( score && showBestScore ){
-            double _best = (double)playerPref.prefData.best;
-            int _equalBest = (int)(_best > 999999 ? 999999 : _best);
-            score.setValue( _equalBest );
+            int _best = playerPref.prefData.best;
+            score.setValue( _best > 999999 ? 999999 : _best );
         }
 	}
 

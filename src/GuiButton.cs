@@ -424,7 +424,7 @@ public class GuiButton : MonoBehaviour
 					// Alternates swithIndex between 0 and 1; switchTexture needs at least two
 					// entries.
 					swithIndex =
-						(int)(((float)swithIndex + 1.0f) % 2.0f);
+						(swithIndex + 1) % 2;
 
 					// テクスチャを切り替える
 					guiTextureComponent.texture =
@@ -488,7 +488,7 @@ public class GuiButton : MonoBehaviour
 	{
 		// Same 0/1 toggle as the press path; also flips the held state and shows it through
 		// SetEnable.
-		swithIndex = (int)(((float)swithIndex + 1.0f) % 2.0f);
+		swithIndex = (swithIndex + 1) % 2;
 		buttonDown = !buttonDown;
 
 		SetEnable(buttonDown);
