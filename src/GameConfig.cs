@@ -452,16 +452,14 @@ public static class GameConfig {
     {
         // yyyyMMdd as an int preserves chronological order, so two dates compare numerically. For
         // example, 20240131 < 20240201.
-        int QQ = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
-        return QQ;
+        return int.Parse(DateTime.Now.ToString("yyyyMMdd"));
     }
 
     public static int GetDeviceDay()
     {
         // This gives only the day of the month (1..31), so it cannot tell apart the same day in
         // different months.
-        int QQ = int.Parse(DateTime.Now.ToString("dd"));
-        return QQ;
+        return int.Parse(DateTime.Now.ToString("dd"));
     }
 
     public static void print(string _txt)

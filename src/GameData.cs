@@ -26,7 +26,7 @@ public class GameData : MonoBehaviour
     /// 15 is the base speed. SmoothSpeed uses 10, AddSpeed uses 20 or 30, and AddSpeedWith30Sec
     /// caps at 25.
     /// </summary>
-    public static float GameSpeed = 15F;
+    public static float GameSpeed = DefineGameSpeed;
     public static double Score = 0;
     public static int Coins = 0;
     public static float Metre = 0;

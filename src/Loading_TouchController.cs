@@ -181,7 +181,7 @@ public class Loading_TouchController : TouchController {
             IsChangeLevel = true;
             // Channel 7 logs in through Zenvalia360 first, and its result arrives in Logined; other
             // channels poll ChangeScene straight away.
-            if(GameConfig.ApkIndex == 7){
+            if(GameConfig.ApkIndex == (int)GameConfig.APK_TYPE.CHINA_360){
                 Zenvalia360.login("1TouchController", "Logined", PaymentScript.identity().testLogin);
             }else{
                 // Polled every 0.03 s because ChangeScene returns without loading until the
