@@ -31,24 +31,24 @@ public class AchievController : MonoBehaviour
         int trueId = GetAchieveId(_id);
 
         AchievementData achiev = null;
-        AchievementData dummy = playerPref.prefData.GetAchievement(_id);
+        AchievementData ownAchiev = playerPref.prefData.GetAchievement(_id);
 
         if (trueId != _id)
         {
             achiev = playerPref.prefData.GetAchievement(trueId);
             // The flags deliberately stay on the requested id, not the partner, so each tier of a
             // pair can be finished and claimed on its own.
-            finish = (dummy.finish == 1);
-            geted = (dummy.geted == 1);
+            finish = (ownAchiev.finish == 1);
+            geted = (ownAchiev.geted == 1);
 			
             time = achiev.count;			
         }
         else 
         {
-            finish = (dummy.finish == 1);
-            geted = (dummy.geted == 1);
+            finish = (ownAchiev.finish == 1);
+            geted = (ownAchiev.geted == 1);
 			
-            time = dummy.count;
+            time = ownAchiev.count;
 			
         }
 		
@@ -69,7 +69,7 @@ public class AchievController : MonoBehaviour
 
         int trueId = GetAchieveId(_id);
         AchievementData achiev = null;
-        AchievementData dummy = playerPref.prefData.GetAchievement(_id);
+        AchievementData ownAchiev = playerPref.prefData.GetAchievement(_id);
 
         if (trueId != _id)
         {
@@ -80,8 +80,8 @@ public class AchievController : MonoBehaviour
         }
         else
         {
-            finish = (dummy.finish == 1);
-            geted = (dummy.geted == 1);
+            finish = (ownAchiev.finish == 1);
+            geted = (ownAchiev.geted == 1);
         }
 		
         time = _defValue;

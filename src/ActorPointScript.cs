@@ -410,19 +410,19 @@ public class ActorPointScript : MonoBehaviour
     /// </summary>
     public void RemoveAllCollisonEffect(GameObject _hit, bool _delete = false)
     {
-        _i = 0;
+        _upwardDepth = 0;
         if (!CallShotJumpScriptRemove(_hit.transform, _delete))
         {
             hasUpward(_hit.transform, _delete);
         }
     }
 
-    int _i = 0;
+    int _upwardDepth = 0;
     private void hasUpward(Transform _transform, bool _delete = false)
     {
-        _i++;
+        _upwardDepth++;
         // Caps the parent walk at 100 levels.
-        if (_i > 100)
+        if (_upwardDepth > 100)
         {
             return;
         }

@@ -153,10 +153,10 @@ public static class InputMapper {
 
 		StringBuilder buf = new StringBuilder( );
 
-		foreach( KeyValuePair<string, string> curse in mapDict ) {
-			buf.Append( curse.Key );
+		foreach( KeyValuePair<string, string> pair in mapDict ) {
+			buf.Append( pair.Key );
 			buf.Append( WORD_DELIMITER );
-			buf.Append( curse.Value );
+			buf.Append( pair.Value );
 			buf.Append( WORD_END );
 		}
 
