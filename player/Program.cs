@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
-// The player: plays Unity's part for the game's scenes and reads one command a line (JOBS.md).
+// The player: plays Unity's part for the game's scenes and reads one command a line (see the README).
 public static class GamePlayer
 {
     public static void Main(string[] args)

@@ -114,7 +114,7 @@ public static class GameConfig {
     public static bool EnableTalkingData = false;
 
     /// <summary>
-    /// VersionOne is not read anywhere in the code shown here.
+    /// VersionOne is not read anywhere.
     /// </summary>
     public static bool VersionOne = false;
 
@@ -164,7 +164,7 @@ public static class GameConfig {
     public static string SCREEN_LOADING = "4LoadPage";
 
     /// <summary>
-    /// HeadIconId is not read anywhere in the code shown here.
+    /// HeadIconId is not read anywhere.
     /// </summary>
     public static int HeadIconId = 1;
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the loading and main page (JOBS.md 1-13), through the player's scenes.
+// One test a job of the loading and main page, through the player's scenes.
 public class MainJobTests
 {
     static string Text(string name) { return TestHost.Find<GUIText>(name).text; }
@@ -10,7 +10,7 @@ public class MainJobTests
     static bool Active(string name) { return GameObject.Find(name) != null; }
 
     [Fact]
-    public void Job01_LoadingPagesThenTutorialRoomOrMain()
+    public void LoadingPagesThenTutorialRoomOrMain()
     {
         TestHost.Boot("1Loading");
         TestHost.Run("wait 4.5");
@@ -39,7 +39,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job02_CarouselScrollsAndInfoFollows()
+    public void CarouselScrollsAndInfoFollows()
     {
         TestHost.Boot("2Main");
         TestHost.Run("wait 0.1");
@@ -64,7 +64,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job03_DocJumpsToActorOrMovesHelperList()
+    public void DocJumpsToActorOrMovesHelperList()
     {
         TestHost.Boot("2Main");
         TestHost.Run("wait 0.1", "tap 3", "wait 0.6");
@@ -80,7 +80,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job04_ActorInfoLockedOwnedAndTopLevel()
+    public void ActorInfoLockedOwnedAndTopLevel()
     {
         TestHost.Boot("2Main", "actors=string:Actor_001_RedFrog:2,Actor_003_Dog:5", "items=string:10:2", "spitems=string:405:20");
         TestHost.Run("wait 0.1");
@@ -113,7 +113,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job05_ShowOffThenXChangeAndBack()
+    public void ShowOffThenXChangeAndBack()
     {
         TestHost.Boot("2Main");
         TestHost.Run("wait 5.5");
@@ -139,7 +139,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job06_CoinGemAndCappedBest()
+    public void CoinGemAndCappedBest()
     {
         TestHost.Boot("2Main", "coins=int:123", "gold=int:45", "best=int:1234567");
         TestHost.Run("wait 0.1");
@@ -151,7 +151,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job07_DayMissionSpinGrantsOnceAndSaves()
+    public void DayMissionSpinGrantsOnceAndSaves()
     {
         TestHost.Boot("2Main", "daymission=string:2:7:1:0");
         DayMissionBox box = TestHost.Find<DayMissionBox>("dayMissionBox");
@@ -183,7 +183,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job08_ExitDialogLocksPlayHidesExitQuits()
+    public void ExitDialogLocksPlayHidesExitQuits()
     {
         TestHost.Boot("2Main");
         ExitGameScript exitBox = TestHost.Find<ExitGameScript>("exitGameBox");
@@ -207,7 +207,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job09_EscapeClosesPopupThenBoxThenOpensExit()
+    public void EscapeClosesPopupThenBoxThenOpensExit()
     {
         // Coming back from a run in the room (page 3) the main page is page 0 again.
         TestHost.Boot("3Room0");
@@ -238,7 +238,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job10_AchievementsProgressPairsAndGifts()
+    public void AchievementsProgressPairsAndGifts()
     {
         TestHost.Boot("2Main", "achievements=string:0:7:0:0,4:50:0:0,6:3:1:1");
         AchievController achiev = TestHost.Find<AchievController>("achievController");
@@ -265,7 +265,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job11_RewardsReachThePrefs()
+    public void RewardsReachThePrefs()
     {
         int paymentFlag = GameConfig.PaymentFlag;
         try {
@@ -285,7 +285,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job12_RunStateThroughARun()
+    public void RunStateThroughARun()
     {
         TestHost.Boot("3Room0");
         try {
@@ -322,7 +322,7 @@ public class MainJobTests
     }
 
     [Fact]
-    public void Job13_ButtonsByMouseMappedButtonSwitchAndAnimation()
+    public void ButtonsByMouseMappedButtonSwitchAndAnimation()
     {
         TestHost.Boot("2Main");
         ActorListScript actorList = TestHost.Find<ActorListScript>("ActorList");

@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The room's jobs (JOBS.md 9, 14-20), played in "3Room0" through the player's commands.
+// The room's jobs, played in "3Room0" through the player's commands.
 public class RoomJobTests : IDisposable
 {
     // Pointer left of the band's centre: the band is pulled right and clamped, so path 0 (Door0).
