@@ -21,7 +21,7 @@ public class AndroidBackButton : MonoBehaviour {
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
         if (pauseStatus) {
-            if( GameData.CurrentPageFlag == 3 
+            if( GameData.CurrentPageFlag == (int)GameData.PageFlag.GameRoom 
                 &&  !Room2DLayer.identity().xchangeBox.IsEnable() 
                 &&  !Room2DLayer.identity().magnetBox.IsEnable()
                 &&  !GameData.Pause
@@ -49,7 +49,7 @@ public class AndroidBackButton : MonoBehaviour {
 
             // Page 0 and the page branches below use _touchController without a null check, unlike
             // the popup test above, so it must be assigned.
-            if( GameData.CurrentPageFlag == 0 ){
+            if( GameData.CurrentPageFlag == (int)GameData.PageFlag.Main ){
                 if( _touchController.coinBox.isShow ){
                     _touchController.coinBox.Hide();
                 }else if( _touchController.goldBox.isShow ){
@@ -62,9 +62,9 @@ public class AndroidBackButton : MonoBehaviour {
                 }else{
                     _touchController.exitGameBox.Show();
                 }
-            }else if (GameData.CurrentPageFlag == 1 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.Shop ){
                 _touchController.shopBox.Hide();
-            }else if (GameData.CurrentPageFlag == 3 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.GameRoom ){
                 // In play, Escape only pauses when neither the exchange nor the magnet box is
                 // active, the game is not already paused, and the actor allows pausing.
                 if( !Room2DLayer.identity().xchangeBox.IsEnable() 
@@ -76,17 +76,17 @@ public class AndroidBackButton : MonoBehaviour {
                     Room2DLayer.identity().pauseGameBox.enabled = true;
                     Room2DLayer.identity().pauseGameBox.Show();
                 }
-            }else if (GameData.CurrentPageFlag == 6 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.Anchiev ){
                 _touchController.anchievBox.Hide();
-            }else if (GameData.CurrentPageFlag == 7 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.Setting ){
                 _touchController.settingBox.Hide();
-            }else if (GameData.CurrentPageFlag == 9 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.LuckDrop ){
                 _touchController.luckDropBox.Hide();
-            }else if (GameData.CurrentPageFlag == 10 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.BarCode ){
                 _touchController.barcodeBox.Hide();
-            }else if (GameData.CurrentPageFlag == 11 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.MessagePage ){
                 _touchController.actionBox.Hide();
-            }else if (GameData.CurrentPageFlag == 12 ){
+            }else if (GameData.CurrentPageFlag == (int)GameData.PageFlag.DayMission ){
                 _touchController.dayMissionBox.Hide();
             }
         }

@@ -32,7 +32,7 @@ public class DayMissionBox : MonoBehaviour {
     public float endTime;
     public int randomNum;
 
-    public int SelfPageFlag = 12;
+    public int SelfPageFlag = (int)GameData.PageFlag.DayMission;
 
     /// <summary>
     /// Each '&gt;'-separated entry is one gift per day of the month, parsed in order by
@@ -93,7 +93,7 @@ public class DayMissionBox : MonoBehaviour {
 
     [ContextMenu("Hide")]
     public void Hide(){
-        GameData.CurrentPageFlag = 0;
+        GameData.CurrentPageFlag = (int)GameData.PageFlag.Main;
         isShow = false;
         Main_TouchController.identity().LockBtn( false, true );
         Main_TouchController.identity().LockActorList( false );
