@@ -145,7 +145,7 @@ public class ActorInforBox : MonoBehaviour
 			lockBtn.FillButtonRect();
 
 			//>> free play.
-			int num = pref.prefData.GetItem(10);
+			int num = pref.prefData.GetItem((int)DayGiftBox.GiftType.FreePlay);
 			if (num > 0)
 			{
 				freePlayBox.gameObject.SetActiveRecursively(true);

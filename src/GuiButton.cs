@@ -688,7 +688,7 @@ public class GuiButton : MonoBehaviour
 	public bool buttonChangeTexture = true;
 
 	//---　同一frame内のフラグ処理用
-	protected int lastFingerId = -1;
+	protected int lastFingerId = FINGERID_NONE;
 	//-
 	private bool buttonDown = false; //ボタンが押されているか
 	private bool buttonDownChange = false; //ボタンが押されている、離されている状態が切り替わった
