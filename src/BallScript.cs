@@ -19,7 +19,7 @@ public class BallScript : MonoBehaviour
         if (_rotation)
         {
             // Only Z is randomised; Y is fixed at 180 so the ball keeps facing the same side.
-            transform.localEulerAngles = new Vector3(0, 180, 1 * Random.Range(0, 360));
+            transform.localEulerAngles = new Vector3(0, 180, Random.Range(0, 360));
         }
     }
 }
